@@ -1,0 +1,4 @@
+using UnityEngine;
+using UnityEditor;
+public partial class DEBUGGER {
+}

@@ -17,7 +17,8 @@ namespace UnityEditor
 		/// <summary>Runs the menu item of that path; false when there is none.</summary>
 		public static bool ExecuteMenuItem(string menuItemPath)
 		{
-			MethodInfo item = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			MethodInfo item = AppDomain.CurrentDomain.GetAssemblies()
+				.Where(a => a.GetReferencedAssemblies().Any(r => r.Name == typeof(MenuItem).Assembly.GetName().Name)).SelectMany(a => a.GetTypes()).SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				.FirstOrDefault(m => m.GetCustomAttributes<MenuItem>().Any(a => a.menuItem == menuItemPath));
 			if (item == null) return false;
 			item.Invoke(null, null);

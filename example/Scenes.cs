@@ -86,7 +86,7 @@ public static class Scenes
 				sprite.gameObject.AddComponent<UIButton>();
 				PickPlayer pick = sprite.gameObject.AddComponent<PickPlayer>();
 				pick.PlayerSelected = i;
-				pick.Panel = selection;
+				pick.Panel = panel.gameObject;
 			}
 			configuration.GoButtonPositions[i] = car.GetChild(0);
 			configuration.LockButtonPositions[i] = car.GetChild(1);
@@ -106,7 +106,7 @@ public static class Scenes
 		social.googlePlusButton.AddComponent<UIButton>().onClick.Add(new EventDelegate(social.OnClickGoogleButton));
 
 		GameObject showcase = Make("ShowcaseCar", null, 0f, 0f, 10f);
-		Clips(showcase, ("Idle", 2f, WrapMode.Loop), ("Honk", 1f, WrapMode.Once), ("Bounce", 1f, WrapMode.Once), ("Spin", 2f, WrapMode.Loop));
+		Clips(showcase, ("Idle", 2f, WrapMode.Loop), ("Honk", 0.5f, WrapMode.Once), ("Bounce", 0.5f, WrapMode.Once), ("Spin", 2f, WrapMode.Loop));
 		PlayerExhibitionControls exhibition = showcase.AddComponent<PlayerExhibitionControls>();
 		exhibition.AnimationNames = new[] { "Idle", "Honk", "Bounce", "Spin" };
 		exhibition.AnimationSpeed = new[] { 1f, 1f, 1.5f, 1f };

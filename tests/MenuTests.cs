@@ -37,7 +37,7 @@ public class MenuTests : GameTest
 		TapNow(All("GoButton")[2]);
 		Assert.Equal(2, Prefs.PlayerCar);
 		Assert.True(Prefs.TutorialShowedToPlayer);
-		Assert.All(All("GoButton").Concat(All("LockButton")), b => Assert.False(b.GetComponent<UIButton>().isEnabled));
+		Assert.All(All("GoButton").Concat(All("LockButton")).Append(Find("NoAdsButton")), b => Assert.False(b.GetComponent<UIButton>().isEnabled));
 		Engine.Run(0.25f);
 		Assert.Equal("MainMenu", Engine.SceneName);
 		Assert.InRange(Find("SceneFade").GetComponent<UIWidget>().alpha, 0.4f, 0.6f);
@@ -184,7 +184,7 @@ public class MenuTests : GameTest
 	{
 		Load("MainMenu");
 		Animation showcase = Find("ShowcaseCar").GetComponent<Animation>();
-		Assert.Matches("^Idle Honk Bounce (Spin )?Idle Honk ", Clips(showcase, 8));
+		Assert.Matches("^Idle Honk Bounce Spin Idle Honk ", Clips(showcase, 8));
 		Assert.False(All("Birds")[0].activeSelf);
 		Assert.Equal(LightShadows.None, Find("Sun").GetComponent<Light>().shadows);
 		GameObject car = null, lamp = null;

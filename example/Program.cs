@@ -92,5 +92,8 @@ public static class Program
 			if (button != null) text += button.isEnabled ? " [button]" : " [button disabled]";
 			Console.WriteLine(text);
 		}
+		var clones = Engine.Objects.Where(o => o.activeInHierarchy && o.name.EndsWith("(Clone)") && o.GetComponent<UIWidget>() == null).GroupBy(o => o.name);
+		if (clones.Any()) Console.WriteLine("  on the road: " + string.Join(", ", clones.Select(g => g.Key + " x" + g.Count()
+			+ (g.First().tag == "Player" ? " at x " + g.First().transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) : ""))));
 	}
 }

@@ -4,7 +4,7 @@ using Xunit;
 public class EngineLoopTest : GameTest
 {
 	[Fact]
-	public void BulletPoolPlacesTwoBulletsWhenOnSpawnBulletsIsPosted()
+	public void BulletPoolPlacesTwoBulletsAndWithOneFreeOnlyTheFirstPoint()
 	{
 		BulletPool pool = null;
 		Build(() =>
@@ -17,11 +17,14 @@ public class EngineLoopTest : GameTest
 			pool.PoolSize = 3;
 		});
 		Engine.Frame();
-		NotificationCenter.defaultCenter.postNotification(new BulletNotification(NotificationType.OnSpawnBullets, "Player", 10f, 5f, new Vector3(-1f, 0f, 5f), new Vector3(1f, 0f, 5f)));
+		BulletNotification shot = new BulletNotification(NotificationType.OnSpawnBullets, "Player", 10f, 5f, new Vector3(-1f, 0f, 5f), new Vector3(1f, 0f, 5f));
+		NotificationCenter.defaultCenter.postNotification(shot);
 		Engine.Run(0.5f);
-		GameObject[] flying = System.Array.FindAll(Get<GameObject[]>(pool, "Bullets"), b => b.activeSelf);
-		Assert.Equal(2, flying.Length);
-		Assert.Equal(-1f, flying[0].transform.position.x);
-		Assert.Equal(5f + 20f * 0.5f, flying[0].transform.position.z, 1);
+		GameObject[] bullets = Get<GameObject[]>(pool, "Bullets");
+		Assert.Equal(new[] { true, true, false }, System.Array.ConvertAll(bullets, b => b.activeSelf));
+		Assert.Equal(1f, bullets[1].transform.position.x);
+		Assert.Equal(5f + 20f * 0.5f, bullets[0].transform.position.z, 1);
+		NotificationCenter.defaultCenter.postNotification(shot);
+		Assert.Equal(-1f, bullets[2].transform.position.x);
 	}
 }

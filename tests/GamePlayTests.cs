@@ -375,23 +375,6 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void BulletPoolWithOneFreeBulletFiresTheFirstPoint()
-	{
-		Build(() =>
-		{
-			new GameObject("GameLogic");
-			GameObject prefab = new GameObject("Bullet");
-			prefab.AddComponent<Bullet>();
-			BulletPool pool = new GameObject("BulletPool").AddComponent<BulletPool>();
-			pool.BulletPrefab = Engine.Prefab(prefab);
-			pool.PoolSize = 1;
-		});
-		Engine.Frame();
-		Post(new BulletNotification(NotificationType.OnSpawnBullets, "Player", 10f, 5f, new Vector3(-1f, 0f, 5f), new Vector3(1f, 0f, 5f)));
-		Assert.Equal(-1f, Find("Bullet(Clone)").transform.position.x);
-	}
-
-	[Fact]
 	public void FullParticlesPoolShowsNoMoreParticles()
 	{
 		Build(() =>

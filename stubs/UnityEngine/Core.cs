@@ -80,7 +80,6 @@ namespace UnityEngine
 			get { return isEnabled; }
 			set { if (isEnabled != value) { isEnabled = value; Engine.EnabledChanged(this); } }
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
 	}
 
 	public class Coroutine { }
@@ -92,7 +91,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Engine.Call(this, methodName)); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
 	public sealed class GameObject : Object
@@ -221,7 +219,6 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 

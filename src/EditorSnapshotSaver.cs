@@ -43,8 +43,7 @@ public static class EditorSnapshotSaver {
     }
 
     /// <summary>
-    /// Recursively copies directories first, then files; File.Copy without overwrite throws if a
-    /// target file already exists.
+    /// Recursively copies directories first, then files; a file already in the target is overwritten.
     /// </summary>
     private static void CopyDirectory (string source, string target){
         // Base case
@@ -67,7 +66,7 @@ public static class EditorSnapshotSaver {
         // Call it for each file in source
         foreach (string file in Directory.GetFiles(source)) {
             string targetFile = target + "/" + Path.GetFileName(file);
-            File.Copy(file, targetFile);
+            File.Copy(file, targetFile, true);
         }
         // When we are done, we are back to our initial call to CopyDirectory
 

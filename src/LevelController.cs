@@ -428,7 +428,6 @@ public class LevelController : MonoBehaviour
 		// requested.
 		if(SingletonPlayerPref.Instance.NoAdsPurchased == 0 && !SingletonPlayerPref.Instance.ShowAdRequested) {
 		    AlleTro.Bridge.showHZInterstitialAd("score-menu");
-			Invoke("LoadMainMenu", fadeInOutTime);
 		}
 		
 		Invoke("LoadMainMenu", fadeInOutTime);

@@ -33,7 +33,8 @@ public class PlayerAnimatorController : MonoBehaviour {
 	void OnPressedPlayAgain(Notification note)
 	{
 		animatorController.SetBool("hasDead", false);
-		// Restores the starting position the death slide moved away from.
+		// Stops a death slide still running, then restores the starting position it moved away from.
+		StopCoroutine("DeadAnimation");
 		gameObject.transform.localPosition = vectbegin;
 	}
 

@@ -35,6 +35,13 @@ public class PlayerExhibitionControls : MonoBehaviour {
 		PlayerAnimation.Play ();
 		ChangeAnim();
 	}
+
+	void OnDisable()
+	{
+		// Ends the pending switch chain, so that OnEnable starts the only one.
+		StopAnim();
+		StopAllCoroutines();
+	}
 	
 	void ChangeAnim()
 	{

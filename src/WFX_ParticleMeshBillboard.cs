@@ -26,6 +26,12 @@ public class WFX_ParticleMeshBillboard : MonoBehaviour
 		rvertices = new Vector3[vertices.Length];
 	}
 
+	void OnDestroy()
+	{
+		// The copy belongs to this emitter alone.
+		Destroy(mesh);
+	}
+
 	void OnWillRenderObject()
 	{
 		if( mesh == null || Camera.current == null){

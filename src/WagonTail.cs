@@ -43,9 +43,9 @@ public class WagonTail : MonoBehaviour {
 				transform.rotation = Quaternion.Lerp (transform.rotation, originalRotation, Time.deltaTime * 5f);
 			} 
 			else {
-				// The yaw in degrees equals the wagon's own X offset from the player's previous X.
-				// For example, an offset of 0.5 rotates it 0.5 degrees this frame.
-				transform.Rotate (Vector3.up * (transform.position.x - lastXPosition));
+				// The yaw in degrees equals the player's sideways move since the last frame.
+				// For example, a move of 0.5 rotates it 0.5 degrees this frame.
+				transform.Rotate (Vector3.up * (playerTransform.position.x - lastXPosition));
 			}
 			
 			lastXPosition = playerTransform.position.x;

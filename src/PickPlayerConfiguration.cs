@@ -43,8 +43,8 @@ public class PickPlayerConfiguration : MonoBehaviour {
 		
 		if (SingletonPlayerPref.Instance.NoAdsPurchased > 0)
 		{
-			UIButton buttonUnlockAll = ButtonNoAds.GetComponent<UIButton>();
-			buttonUnlockAll.isEnabled = false;
+			UIButton buttonNoAds = ButtonNoAds.GetComponent<UIButton>();
+			buttonNoAds.isEnabled = false;
 		}
 		
 		UIPanel panel = NGUIPanel.GetComponent<UIPanel>();

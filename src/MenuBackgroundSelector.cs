@@ -13,7 +13,7 @@ public class MenuBackgroundSelector : MonoBehaviour {
 		// The long side over the short side, so portrait and landscape give the same ratio:
 		// 1136x640 gives 1.775, 1024x768 gives 1.33.
 		float aspectRatio = (Screen.height > Screen.width) ?
-			(float)Screen.height/(float)Screen.width : (float)Screen.width/(float)Screen.height;
+			(float)Screen.height/Screen.width : (float)Screen.width/Screen.height;
 
 		// At 1.5 and above the iPhone texture is used, below it the iPad texture.
 		if (aspectRatio >= 1.5f) {

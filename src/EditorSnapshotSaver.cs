@@ -49,7 +49,7 @@ public static class EditorSnapshotSaver {
         // Base case
         if (!Directory.Exists(source)) {
             // A missing source is silently skipped, so callers check the target afterwards.
-            return;;
+            return;
         }
         Directory.CreateDirectory(target);
         // Copy each subdirectory to the target

@@ -483,7 +483,7 @@ public class LevelController : MonoBehaviour
 	private void OnReceiveDamage(float damage)
 	{
 		// how much percent is the actual damage compared to the total value
-		float percentDamage = (damage / 100.0f);
+		float percentDamage = (damage / PLAYER_MAX_LIFE);
 		// Now we substract the percent of damage to the lifebar slider
 		LifeBar.fillAmount -= percentDamage;
 	}

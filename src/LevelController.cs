@@ -215,7 +215,7 @@ public class LevelController : MonoBehaviour
 				GameCamera.transform.position = GameCamera.transform.position + 
 					new Vector3( (UnityEngine.Random.value - 0.5f),
 					 			 (UnityEngine.Random.value - 0.5f),
-					 			 (UnityEngine.Random.value - 0.5f)) * shakeAmount * 0.002f; // we calculamos en porcentaje que tiembla
+					 			 (UnityEngine.Random.value - 0.5f)) * shakeAmount * 0.002f;
 			}
 			
 			if(startFireCooldown) {

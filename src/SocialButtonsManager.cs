@@ -19,11 +19,11 @@ public class SocialButtonsManager : MonoBehaviour{
     private static bool googlePlusInstalled;
 
     /// <summary>
-    /// These are Android package names used for the install check, not web addresses.
+    /// Android package names used for the install check.
     /// </summary>
-    private string facebookURL = "com.facebook.katana";
-    private string twitterURL = "com.twitter.android";
-    private string googlePlusURL = "com.google.android.apps.plus";
+    private string facebookPackage = "com.facebook.katana";
+    private string twitterPackage = "com.twitter.android";
+    private string googlePlusPackage = "com.google.android.apps.plus";
 
     private string facebookURI;
 	private string facebookWeb;
@@ -41,9 +41,9 @@ public class SocialButtonsManager : MonoBehaviour{
         if(!SocialChecked) {
             Bridge.addEventListener("PACKAGE_INSTALLED");
             Bridge.OnPackageInstalled += checkPackageInstalled;
-            Bridge.CheckIsPackageInstalled(facebookURL);
-            Bridge.CheckIsPackageInstalled (twitterURL);
-			Bridge.CheckIsPackageInstalled(googlePlusURL);
+            Bridge.CheckIsPackageInstalled(facebookPackage);
+            Bridge.CheckIsPackageInstalled (twitterPackage);
+			Bridge.CheckIsPackageInstalled(googlePlusPackage);
 
             SocialChecked = true;
         }
@@ -84,13 +84,13 @@ public class SocialButtonsManager : MonoBehaviour{
     /// Only the three known package names are recorded; results for any other name are ignored.
     /// </summary>
     private void checkPackageInstalled(string packageName, bool result) {
-        if (packageName == facebookURL) {
+        if (packageName == facebookPackage) {
             SocialButtonsManager.facebookInstalled = result;
         }
-        else if (packageName == twitterURL) {
+        else if (packageName == twitterPackage) {
             SocialButtonsManager.twitterInstalled = result;
         }
-		else if (packageName == googlePlusURL) {
+		else if (packageName == googlePlusPackage) {
 			SocialButtonsManager.googlePlusInstalled = result;
 		}
     }
